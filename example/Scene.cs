@@ -122,9 +122,9 @@ public abstract class Scene
 	/// <summary>
 	/// An object with an Animation, for the scripts to play clips on.
 	/// </summary>
-	protected GameObject Animated(string name, GameObject parent, bool active = true)
+	protected GameObject Animated(string name, GameObject parent)
 	{
-		GameObject made = Make(name, parent, active);
+		GameObject made = Make(name, parent);
 		made.AddComponent<Animation>();
 		return made;
 	}
