@@ -30,10 +30,12 @@ public class frictionEffect : MonoBehaviour {
 		if(shakeLeft>0)
 		{
 			shakeLeft-=Time.deltaTime;
-			transform.localPosition = restPosition;
 			if(shakeLeft>0)
 			{
 				transform.localPosition = restPosition+new Vector3(Random.Range(-shakeAmount,shakeAmount),Random.Range(-shakeAmount,shakeAmount),0);
+			}else
+			{
+				transform.localPosition = restPosition;
 			}
 		}
 	}
