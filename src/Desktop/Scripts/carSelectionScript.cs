@@ -155,7 +155,7 @@ public class carSelectionScript : MonoBehaviour
     public GameObject watchVideoBtn;
 	private void Awake()
 	{
-		Screen.sleepTimeout = unchecked((int)SleepTimeout.NeverSleep);
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Time.timeScale = 1;
 		AudioListener.volume = 1;
         playWayStart = false;
@@ -571,7 +571,7 @@ public class carSelectionScript : MonoBehaviour
 				playWayEnd = false;
                 playWayStart = true;
 				oneWayPanel.animation.Play(wayEndAnimation.name,PlayMode.StopAll);
-				Invoke("test",wayEndAnimation.length+0);
+				Invoke("test",wayEndAnimation.length);
 			}else
 			{
 				Invoke("test",modeEndAnim.length);
@@ -683,11 +683,11 @@ public class carSelectionScript : MonoBehaviour
 	/// </summary>
 	public void buyFtn()
 	{
-	    price1 = priceText.text.ToString();
+	    price1 = priceText.text;
 	    price1 = price1.Replace("$", string.Empty);
 	    price1 = price1.Replace(",", string.Empty);
 	    price1 = price1.Trim();
-		cashString = cashText.text.ToString();
+		cashString = cashText.text;
 		cashString = cashString.Replace("$", string.Empty);
 		cashString = cashString.Replace(",", string.Empty);
 		cashString = cashString.Trim();
