@@ -144,7 +144,6 @@ public class carSelectionScript : MonoBehaviour
     private string selectedObjectName;
 	private string levelname;
 	private string cashString;
-	private string tempCash;
     private bool startCounter;
     private bool playWayEnd;
     private bool playWayStart;
@@ -638,36 +637,31 @@ public class carSelectionScript : MonoBehaviour
 		{
 			if(PlayerPrefs.GetInt("cash") > updatedCash+5000)
 			{
-				tempCash = (PlayerPrefs.GetInt("cash") - 500).ToString();
-				PlayerPrefs.SetInt("cash",int.Parse(tempCash));
+				PlayerPrefs.SetInt("cash",PlayerPrefs.GetInt("cash") - 500);
 				cashText.text = PlayerPrefs.GetInt("cash")+string.Empty;
 				
 			}
 			
 			if(PlayerPrefs.GetInt("cash") > updatedCash+2500)
 			{
-				tempCash = (PlayerPrefs.GetInt("cash") - 100).ToString();
-				PlayerPrefs.SetInt("cash",int.Parse(tempCash));
+				PlayerPrefs.SetInt("cash",PlayerPrefs.GetInt("cash") - 100);
 				cashText.text = PlayerPrefs.GetInt("cash")+string.Empty;
 				
 			}else
 			if(PlayerPrefs.GetInt("cash") > updatedCash+50)
 			{
-				tempCash = (PlayerPrefs.GetInt("cash") - 50).ToString();
-				PlayerPrefs.SetInt("cash",int.Parse(tempCash));
+				PlayerPrefs.SetInt("cash",PlayerPrefs.GetInt("cash") - 50);
 				cashText.text = PlayerPrefs.GetInt("cash")+string.Empty;
 				
 			}else
 			if(PlayerPrefs.GetInt("cash") > updatedCash+10)
 			{
-				tempCash = (PlayerPrefs.GetInt("cash") - 10).ToString();
-				PlayerPrefs.SetInt("cash",int.Parse(tempCash));
+				PlayerPrefs.SetInt("cash",PlayerPrefs.GetInt("cash") - 10);
 				cashText.text = PlayerPrefs.GetInt("cash")+string.Empty;
 				
 			}else
 			{
-				tempCash = (PlayerPrefs.GetInt("cash") - 1).ToString();
-				PlayerPrefs.SetInt("cash",int.Parse(tempCash));
+				PlayerPrefs.SetInt("cash",PlayerPrefs.GetInt("cash") - 1);
 				cashText.text = PlayerPrefs.GetInt("cash")+string.Empty;
 				
 			}
@@ -696,7 +690,6 @@ public class carSelectionScript : MonoBehaviour
 		{
 			updatedCash = int.Parse(cashString)-int.Parse(price1);
 			startCounter = true;
-			tempCash = (PlayerPrefs.GetInt("cash")).ToString();
 
 		    PlayerPrefs.SetString(selectedObjectName + "Purchased", "true");
 		    PlayerPrefs.Save();
