@@ -134,7 +134,7 @@ public class carSelectionScript : MonoBehaviour
 	public GameObject oneWayPanel;
 	public GameObject levelSelectionPanel;
 	public GameObject modeAnimPanel;
-	private EventSystem currentBtn;
+	private EventSystem eventSystem;
     public GameObject bundlePanel;
     public GameObject playBtn;
     public GameObject buyBtn;
@@ -188,7 +188,7 @@ public class carSelectionScript : MonoBehaviour
 
 		priceText.text = "Free";
 		playClicked = false;
-		currentBtn = EventSystem.current;
+		eventSystem = EventSystem.current;
 		loadingbar = false;
 		xPosition = percentBG.transform.localPosition.x;
 		xPositionCareer = careerpercentBG.transform.localPosition.x;
@@ -475,7 +475,7 @@ public class carSelectionScript : MonoBehaviour
 	/// </summary>
 	public void changeCarFtn()
 	{
-		if(currentBtn.currentSelectedGameObject.name.Equals("previous"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("previous"))
 		{
 			counter--;
 		}else
@@ -744,21 +744,21 @@ public class carSelectionScript : MonoBehaviour
 	/// </summary>
 	public void ModeSelectedFtn()
 	{
-		if(currentBtn.currentSelectedGameObject.name.Equals("career"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("career"))
 		{
 			PlayerPrefs.SetString("Mode","Levels");
 			playWayStart = false;
             playAnimBool = true;
 			playWayEndAnimation();
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("endless"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("endless"))
 		{
 			PlayerPrefs.SetString("Mode","endless");
 		    playWayStart = true;
 		    oneWayPanel.SetActive(true);
 		    playWayAnimation();
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("time trail"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("time trail"))
 		{
 			PlayerPrefs.SetString("Mode","timeTrail");
 		    oneWayPanel.SetActive(true);
@@ -778,23 +778,23 @@ public class carSelectionScript : MonoBehaviour
 	/// </summary>
 	public void checkGlowofModeFtn()
 	{
-		if(currentBtn.currentSelectedGameObject.name.Equals("career"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("career"))
 		{
-			currentBtn.currentSelectedGameObject.transform.parent.GetChild(0).GetChild(0).gameObject.SetActive(true);
-			currentBtn.currentSelectedGameObject.transform.parent.GetChild(1).GetChild(0).gameObject.SetActive(false);
-			currentBtn.currentSelectedGameObject.transform.parent.GetChild(2).GetChild(0).gameObject.SetActive(false);
+			eventSystem.currentSelectedGameObject.transform.parent.GetChild(0).GetChild(0).gameObject.SetActive(true);
+			eventSystem.currentSelectedGameObject.transform.parent.GetChild(1).GetChild(0).gameObject.SetActive(false);
+			eventSystem.currentSelectedGameObject.transform.parent.GetChild(2).GetChild(0).gameObject.SetActive(false);
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("endless"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("endless"))
 		{
-			currentBtn.currentSelectedGameObject.transform.parent.GetChild(0).GetChild(0).gameObject.SetActive(false);
-			currentBtn.currentSelectedGameObject.transform.parent.GetChild(1).GetChild(0).gameObject.SetActive(true);
-			currentBtn.currentSelectedGameObject.transform.parent.GetChild(2).GetChild(0).gameObject.SetActive(false);
+			eventSystem.currentSelectedGameObject.transform.parent.GetChild(0).GetChild(0).gameObject.SetActive(false);
+			eventSystem.currentSelectedGameObject.transform.parent.GetChild(1).GetChild(0).gameObject.SetActive(true);
+			eventSystem.currentSelectedGameObject.transform.parent.GetChild(2).GetChild(0).gameObject.SetActive(false);
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("time trail"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("time trail"))
 		{
-			currentBtn.currentSelectedGameObject.transform.parent.GetChild(0).GetChild(0).gameObject.SetActive(false);
-			currentBtn.currentSelectedGameObject.transform.parent.GetChild(1).GetChild(0).gameObject.SetActive(false);
-			currentBtn.currentSelectedGameObject.transform.parent.GetChild(2).GetChild(0).gameObject.SetActive(true);
+			eventSystem.currentSelectedGameObject.transform.parent.GetChild(0).GetChild(0).gameObject.SetActive(false);
+			eventSystem.currentSelectedGameObject.transform.parent.GetChild(1).GetChild(0).gameObject.SetActive(false);
+			eventSystem.currentSelectedGameObject.transform.parent.GetChild(2).GetChild(0).gameObject.SetActive(true);
 		}
 	}
 	
@@ -803,11 +803,11 @@ public class carSelectionScript : MonoBehaviour
 	/// </summary>
 	public void waySelectedFtn()
 	{
-		if(currentBtn.currentSelectedGameObject.name.Equals("One Way"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("One Way"))
 		{
 			PlayerPrefs.SetString("Way","oneWay");
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("two Way"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("two Way"))
 		{
 			PlayerPrefs.SetString("Way","twoWay");
 		}
@@ -819,16 +819,16 @@ public class carSelectionScript : MonoBehaviour
 	/// </summary>
 	public void checkGlowofWayFtn()
 	{
-		if(currentBtn.currentSelectedGameObject.name.Equals("One Way"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("One Way"))
 		{
-			currentBtn.currentSelectedGameObject.transform.parent.GetChild(0).GetChild(0).gameObject.SetActive(true);
-			currentBtn.currentSelectedGameObject.transform.parent.GetChild(1).GetChild(0).gameObject.SetActive(false);
+			eventSystem.currentSelectedGameObject.transform.parent.GetChild(0).GetChild(0).gameObject.SetActive(true);
+			eventSystem.currentSelectedGameObject.transform.parent.GetChild(1).GetChild(0).gameObject.SetActive(false);
 
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("two Way"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("two Way"))
 		{
-			currentBtn.currentSelectedGameObject.transform.parent.GetChild(0).GetChild(0).gameObject.SetActive(false);
-			currentBtn.currentSelectedGameObject.transform.parent.GetChild(1).GetChild(0).gameObject.SetActive(true);
+			eventSystem.currentSelectedGameObject.transform.parent.GetChild(0).GetChild(0).gameObject.SetActive(false);
+			eventSystem.currentSelectedGameObject.transform.parent.GetChild(1).GetChild(0).gameObject.SetActive(true);
 		}
 	}
 	private void hideCarShop()
@@ -975,7 +975,7 @@ public class carSelectionScript : MonoBehaviour
 
             }else
             {
-                selectedObjectName = currentBtn.currentSelectedGameObject.name;
+                selectedObjectName = eventSystem.currentSelectedGameObject.name;
                 watchVideoBtn.SetActive(true);
                 envPurchased = false;
                 buyBtn.SetActive(true);
@@ -993,7 +993,7 @@ public class carSelectionScript : MonoBehaviour
 				
 			}else
 			{
-				selectedObjectName = currentBtn.currentSelectedGameObject.name;
+				selectedObjectName = eventSystem.currentSelectedGameObject.name;
 				envPurchased = false;
 				buyBtn.SetActive(true);
 				playBtn.SetActive(false);
@@ -1162,7 +1162,7 @@ public class carSelectionScript : MonoBehaviour
 		bgCareer.animation.Play(levelNamesAnim.name,PlayMode.StopAll);
 		CancelInvoke("resetCareerImages");
 		Invoke("resetCareerImages",0.3f);
-		if(currentBtn.currentSelectedGameObject.name.Equals("level1"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("level1"))
 		{
 			PlayerPrefs.SetInt("levels",1);
 			playBtn.SetActive(true);
@@ -1170,7 +1170,7 @@ public class carSelectionScript : MonoBehaviour
 			buyBtn.SetActive(false);
 			manageGlowBarCareer(0);
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("level2"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("level2"))
 		{
 			PlayerPrefs.SetInt("levels",2);
 			
@@ -1188,7 +1188,7 @@ public class carSelectionScript : MonoBehaviour
 			}
 			manageGlowBarCareer(1);
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("level3"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("level3"))
 		{
 			PlayerPrefs.SetInt("levels",3);
 			
@@ -1206,7 +1206,7 @@ public class carSelectionScript : MonoBehaviour
 			}
 			manageGlowBarCareer(2);
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("level4"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("level4"))
 		{
 			PlayerPrefs.SetInt("levels",4);
 			
@@ -1224,7 +1224,7 @@ public class carSelectionScript : MonoBehaviour
 			}
 			manageGlowBarCareer(3);
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("level5"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("level5"))
 		{
 			PlayerPrefs.SetInt("levels",5);
 			
@@ -1242,7 +1242,7 @@ public class carSelectionScript : MonoBehaviour
 			}
 			manageGlowBarCareer(4);
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("level6"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("level6"))
 		{
 			PlayerPrefs.SetInt("levels",6);
 			
@@ -1260,7 +1260,7 @@ public class carSelectionScript : MonoBehaviour
 			}
 			manageGlowBarCareer(5);
 		}
-		if(currentBtn.currentSelectedGameObject.name .Equals("level7"))
+		if(eventSystem.currentSelectedGameObject.name .Equals("level7"))
 		{
 			PlayerPrefs.SetInt("levels",7);
 			
@@ -1278,7 +1278,7 @@ public class carSelectionScript : MonoBehaviour
 			}
 			manageGlowBarCareer(6);
 		}
-		if(currentBtn.currentSelectedGameObject.name.Equals("level8"))
+		if(eventSystem.currentSelectedGameObject.name.Equals("level8"))
 		{
 			PlayerPrefs.SetInt("levels",8);
 			
@@ -1356,7 +1356,7 @@ public class carSelectionScript : MonoBehaviour
     /// envs the selection.
     /// </summary>
     public void envSelection() {
-        if (currentBtn.currentSelectedGameObject.name.Equals("chowk"))
+        if (eventSystem.currentSelectedGameObject.name.Equals("chowk"))
         {
             priceText.text = "Free";
             priceText.gameObject.SetActive(false);
@@ -1370,7 +1370,7 @@ public class carSelectionScript : MonoBehaviour
             }
             manageGlowBarEnv(0);
         }
-        if (currentBtn.currentSelectedGameObject.name.Equals("desert"))
+        if (eventSystem.currentSelectedGameObject.name.Equals("desert"))
         {
             priceText.text = "$10,000";
             PlayerPrefs.SetInt("tracks", 1);
@@ -1383,7 +1383,7 @@ public class carSelectionScript : MonoBehaviour
                 envPurchased = true;
             }else
             {
-                selectedObjectName = currentBtn.currentSelectedGameObject.name;
+                selectedObjectName = eventSystem.currentSelectedGameObject.name;
                 envPurchased = false;
                 buyBtn.SetActive(true);
                 watchVideoBtn.SetActive(true);
@@ -1391,7 +1391,7 @@ public class carSelectionScript : MonoBehaviour
             }
             manageGlowBarEnv(1);
         }
-        if (currentBtn.currentSelectedGameObject.name.Equals("hill"))
+        if (eventSystem.currentSelectedGameObject.name.Equals("hill"))
         {
             priceText.text = "$15,000";
             PlayerPrefs.SetInt("tracks", 2);
@@ -1405,7 +1405,7 @@ public class carSelectionScript : MonoBehaviour
             }
             else
             {
-                selectedObjectName = currentBtn.currentSelectedGameObject.name;
+                selectedObjectName = eventSystem.currentSelectedGameObject.name;
                 envPurchased = false;
                 buyBtn.SetActive(true);
                 playBtn.SetActive(false);
