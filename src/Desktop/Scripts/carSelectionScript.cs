@@ -142,7 +142,7 @@ public class carSelectionScript : MonoBehaviour
     private string price1;
 	private int updatedCash;
     private string selectedObjectName;
-	private string levelname;
+	private string sceneName;
 	private string cashString;
     private bool startCounter;
     private bool playWayEnd;
@@ -349,11 +349,11 @@ public class carSelectionScript : MonoBehaviour
 			if(PlayerPrefs.GetInt("levels") ==7 || PlayerPrefs.GetInt("levels") == 8)
 			{
 				async = Application.LoadLevelAsync("scene 1");
-				levelname = "scene 1";
+				sceneName = "scene 1";
 				loadingbar = true;
 			}else
 			{
-				levelname = "scene";
+				sceneName = "scene";
 				async = Application.LoadLevelAsync("scene");
 				loadingbar = true;
 			}
@@ -361,13 +361,13 @@ public class carSelectionScript : MonoBehaviour
 		{
 			async = Application.LoadLevelAsync("scene");
 			loadingbar = true;
-			levelname = "scene";
+			sceneName = "scene";
 		}
 	}
 
-	private IEnumerator LoadALevel(string levelName)
+	private IEnumerator LoadALevel(string sceneName)
 	{
-		async = Application.LoadLevelAsync(levelName);
+		async = Application.LoadLevelAsync(sceneName);
 		yield return async;
 	}
 	
@@ -445,7 +445,7 @@ public class carSelectionScript : MonoBehaviour
 		}
 		if(loadingbar)
 		{
-			LoadALevel(levelname);
+			LoadALevel(sceneName);
 		}
 		#endregion
 	}
