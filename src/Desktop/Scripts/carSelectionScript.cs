@@ -139,7 +139,7 @@ public class carSelectionScript : MonoBehaviour
     public GameObject playBtn;
     public GameObject buyBtn;
     public GameObject lockBtn;
-    private string price1;
+    private string priceString;
 	private int updatedCash;
     private string selectedObjectName;
 	private string sceneName;
@@ -677,18 +677,18 @@ public class carSelectionScript : MonoBehaviour
 	/// </summary>
 	public void buyFtn()
 	{
-	    price1 = priceText.text;
-	    price1 = price1.Replace("$", string.Empty);
-	    price1 = price1.Replace(",", string.Empty);
-	    price1 = price1.Trim();
+	    priceString = priceText.text;
+	    priceString = priceString.Replace("$", string.Empty);
+	    priceString = priceString.Replace(",", string.Empty);
+	    priceString = priceString.Trim();
 		cashString = cashText.text;
 		cashString = cashString.Replace("$", string.Empty);
 		cashString = cashString.Replace(",", string.Empty);
 		cashString = cashString.Trim();
 
-		if(int.Parse(price1)<=PlayerPrefs.GetInt("cash"))
+		if(int.Parse(priceString)<=PlayerPrefs.GetInt("cash"))
 		{
-			updatedCash = int.Parse(cashString)-int.Parse(price1);
+			updatedCash = int.Parse(cashString)-int.Parse(priceString);
 			startCounter = true;
 
 		    PlayerPrefs.SetString(selectedObjectName + "Purchased", "true");
