@@ -311,6 +311,7 @@ public class CarSelectionTests
 		Assert.True(Visible("carShopPanel") && !Visible("levelSelectionPanel"));
 		Do("click back", "wait 1");
 		Assert.True(Visible("carShopPanel"));
+		Assert.Equal("Free", Shows("price"));
 		Assert.Null(Application.loadedLevelName);
 		Do("escape");
 		Assert.Equal("MainMenu 4", Application.loadedLevelName);

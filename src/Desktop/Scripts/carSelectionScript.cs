@@ -398,7 +398,7 @@ public class carSelectionScript : MonoBehaviour
 		isBundleActive = false;
 		bundlePanel.SetActive(false);
 	}
-	private void test()
+	private void returnToCarShop()
 	{
 		gameModePanel.SetActive(false);
 		checkCarPrice();
@@ -570,10 +570,10 @@ public class carSelectionScript : MonoBehaviour
 				playWayEnd = false;
                 playWayStart = true;
 				oneWayPanel.animation.Play(wayEndAnimation.name,PlayMode.StopAll);
-				Invoke("test",wayEndAnimation.length);
+				Invoke("returnToCarShop",wayEndAnimation.length);
 			}else
 			{
-				Invoke("test",modeEndAnim.length);
+				Invoke("returnToCarShop",modeEndAnim.length);
 			}
 			
 			carShopPanel.SetActive(true);
