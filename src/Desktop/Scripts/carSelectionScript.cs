@@ -774,7 +774,7 @@ public class carSelectionScript : MonoBehaviour
     }
 	
 	/// <summary>
-	/// Checks the gl wofmode ftn.
+	/// Checks the glow of mode ftn.
 	/// </summary>
 	public void checkGlowofModeFtn()
 	{
@@ -815,7 +815,7 @@ public class carSelectionScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Checks the gl wofway ftn.
+	/// Checks the glow of way ftn.
 	/// </summary>
 	public void checkGlowofWayFtn()
 	{
@@ -1418,12 +1418,12 @@ public class carSelectionScript : MonoBehaviour
     /// <summary>
     /// Manages the glow bar env.
     /// </summary>
-    /// <param name="levelNO">Level no.</param>
-    private void manageGlowBarEnv(int levelNO) {
+    /// <param name="trackNO">Track no.</param>
+    private void manageGlowBarEnv(int trackNO) {
         for (int i = 0; i < glowBarEnv.Length; i++)
         {
             glowBarEnv[i].SetActive(false);
         }
-        glowBarEnv[levelNO].SetActive(true);
+        glowBarEnv[trackNO].SetActive(true);
     }
 }
