@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The car selection screen's jobs, through the start's own scene, driven by clicks, Escape and time.
+/// The car selection screen, through the start's own scene, driven by clicks, Escape and time.
 /// </summary>
 public class CarSelectionTests
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The level-7 start's jobs, through the start's own scene, driven by time and contacts.
+/// The start of level 7, through the scene that example/ builds, driven by time and contacts.
 /// </summary>
 public class Level7Tests
 {
